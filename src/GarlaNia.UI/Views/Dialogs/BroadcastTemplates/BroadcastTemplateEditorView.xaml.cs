@@ -1,0 +1,15 @@
+using WpfUtils.Windows.BaseViews;
+
+namespace BELTEZO.Plugins2017.BL.GarlaNia.UI.Views.Dialogs.BroadcastTemplates
+{
+    /// <summary>
+    /// Interaction logic for BroadcastTemplateEditorView.xaml
+    /// </summary>
+    public partial class BroadcastTemplateEditorView : BaseView
+    {
+        public BroadcastTemplateEditorView() : base()
+        {
+            InitializeComponent();
+        }
+    }
+}

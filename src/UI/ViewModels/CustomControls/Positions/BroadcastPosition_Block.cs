@@ -1,0 +1,13 @@
+using GarlaNia.UI.ViewModels.CustomControls.Days;
+using D23API.Broadcasts.Models;
+
+namespace GarlaNia.UI.ViewModels.CustomControls.Positions;
+
+public class GarlaNiaockPositionViewModel : BasePositionViewModel
+{
+    public GarlaNiaockPositionViewModel(IBroadcastPosition model, BaseDayViewModel parent = null)
+        : base(model, parent)
+    {
+        IsReadOnly = true;
+    }
+}
