@@ -1,20 +1,14 @@
-using GarlaNia.Model.Infrastructure;
 using GarlaNia.Model.Managers;
 using GarlaNia.Model.ModelExtensions;
 using GarlaNia.Model.Models.Days;
 using GarlaNia.Model.Models.Positions;
-using GarlaNia.Model.Support;
-using GarlaNia.UI.Managers;
 using GarlaNia.UI.Support;
-using GarlaNia.UI.Support.UndoRedoActions;
 using GarlaNia.UI.ViewModels.CustomControls.Days;
 using GarlaNia.UI.ViewModels.CustomControls.Positions;
 using GarlaNia.UI.Views.CustomControls;
 using GarlaNia.UI.Views.CustomControls.Support.Headers;
 using D23API.Base;
 using D23API.Broadcasts.Models;
-using WpfUtils.Extensions;
-using WpfUtils.Helpers;
 using WpfUtils.Notifiers;
 using WpfUtils.Windows.BaseViewModels;
 using System;
@@ -282,7 +276,7 @@ namespace GarlaNia.UI.ViewModels.CustomControls.Grids
 		{
 			_dayViewModels.CollectionChanged -= OnDayCollectionChanged;
 
-			foreach (IBroadcastDay broadcastDayModel in signed_days.Where(x => x.ModelState != ModelStateEnum.Deleted))
+			foreach (IBroadcastDay broadcastDayModel in signed_days.Where(x => x.ModelState != ModelStateEnum.Delete))
 			{
 				CreateAndAddDayViewModel(broadcastDayModel);
 			}

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using GarlaNia.Model.Models;
 using GarlaNia.UI.Properties;
-using CommonUtils.Validation;
 using D23API.Base;
 using D23API.Broadcasts.Models;
 using WpfUtils.Windows.BaseViewModels.Dialogs;

@@ -2,7 +2,7 @@ using System;
 using System.Diagnostics.CodeAnalysis;
 using System.Windows.Data;
 
-namespace BELTEZO.Plugins2017.BL.GarlaNia.UI.Views.CustomControls.Support
+namespace GarlaNia.UI.Views.CustomControls.Support.Converters
 {
 	public class PositionZIndexMultiBindingConverter : IMultiValueConverter
 	{

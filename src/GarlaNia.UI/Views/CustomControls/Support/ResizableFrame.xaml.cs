@@ -2,7 +2,6 @@ using System;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
-using GarlaNia.UI.Support.Logic;
 
 namespace GarlaNia.UI.Views.CustomControls.Support
 {

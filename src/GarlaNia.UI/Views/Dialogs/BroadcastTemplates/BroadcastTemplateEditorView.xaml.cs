@@ -1,6 +1,6 @@
 using WpfUtils.Windows.BaseViews;
 
-namespace BELTEZO.Plugins2017.BL.GarlaNia.UI.Views.Dialogs.BroadcastTemplates
+namespace GarlaNia.UI.Views.Dialogs.BroadcastTemplates
 {
     /// <summary>
     /// Interaction logic for BroadcastTemplateEditorView.xaml

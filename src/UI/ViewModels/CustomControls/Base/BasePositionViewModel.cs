@@ -328,7 +328,7 @@ namespace GarlaNia.UI.ViewModels.CustomControls
                 Duration = Model.Duration,
                 CreatedFromTemplate = true,
             };
-            a.SetModelState(D23API.Base.ModelStateEnum.Insert, false);
+            a.SetModelState(D23API.Base.ModelStateEnum.New, false);
             Parent.HasChanges = true;
             Parent.CreatePosition(a);
             Parent.DeletePosition(this);

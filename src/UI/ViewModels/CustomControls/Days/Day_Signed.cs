@@ -6,7 +6,6 @@ namespace GarlaNia.UI.ViewModels.CustomControls.Days;
 
 using System.Windows.Input;
 using Grids;
-using GarlaNia.UI.Views.CustomControls.Days;
 using D23API.Broadcasts.Models;
 
 public class BroadcastSignedDayViewModel : BaseDayViewModel

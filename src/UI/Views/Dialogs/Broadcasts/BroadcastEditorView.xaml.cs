@@ -1,6 +1,6 @@
 using WpfUtils.Windows.BaseViews;
 
-namespace BELTEZO.Plugins2017.BL.GarlaNia.UI.Views.Dialogs.Broadcasts
+namespace GarlaNia.UI.Views.Dialogs.Broadcasts
 {
 	/// <summary>
 	/// Interaction logic for BroadcastEditorView.xaml

@@ -16,7 +16,7 @@ namespace GarlaNia.UI.Views.Dialogs.Broadcasts
         
         private void DataModelFilter(object sender, FilterEventArgs e)
         {
-            e.Accepted = e.Item is CommonUtils.ModelProviders.BaseModel model && model.ModelState != ModelStateEnum.NoLongerValid;  
+            e.Accepted = e.Item is CommonUtils.ModelProviders.BaseModel model && model.ModelState != ModelStateEnum.Delete;  
         }
         
         private void TemplateRow_DoubleClick(object sender, MouseButtonEventArgs e)

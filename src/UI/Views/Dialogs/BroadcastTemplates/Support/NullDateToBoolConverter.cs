@@ -2,7 +2,7 @@ using System;
 using System.Globalization;
 using System.Windows.Data;
 
-namespace BELTEZO.Plugins2017.BL.GarlaNia.UI.Views.Dialogs.BroadcastTemplates.Support
+namespace GarlaNia.UI.Views.Dialogs.BroadcastTemplates.Support
 {
     public class NullDateToBoolConverter : IValueConverter
     {

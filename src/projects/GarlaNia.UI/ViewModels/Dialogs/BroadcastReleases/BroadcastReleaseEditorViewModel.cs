@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
 using System.Windows.Input;
-using GarlaNia.Model.AppModel;
+using static GarlaNia.Model.AppModel;
 using GarlaNia.Model.Managers;
 using GarlaNia.Model.Models;
 using GarlaNia.Model.Models.Positions;
@@ -163,7 +163,7 @@ namespace GarlaNia.UI.ViewModels.Dialogs.BroadcastReleases
 
 			release.TimeStart = SelectedPosition.TimeStart;
 			release.Duration = SelectedPosition.Duration;
-			release.SetModelState( ModelStateEnum.Insert, false );
+			release.SetModelState( ModelStateEnum.New, false );
 
 			var index = Positions.IndexOf( SelectedPosition );
 			Positions[ index ] = release;
@@ -198,7 +198,7 @@ namespace GarlaNia.UI.ViewModels.Dialogs.BroadcastReleases
 
 			release.TimeStart = selector.TimeStart;
 			release.Duration = selector.Duration;
-			release.SetModelState(ModelStateEnum.Insert, false);
+			release.SetModelState(ModelStateEnum.New, false);
 
 			
 			var position = Positions.SkipWhile( x => x.Date.Date + x.TimeStart <= release.Date.Date + release.TimeStart ).FirstOrDefault();
