@@ -290,7 +290,9 @@ namespace GarlaNia.UI.Views.CustomControls
                        {
                            CreateMenuItem(Properties.Resources.str_Copy, "Parent.Parent.CopyBroadcastPositionCommand"),
                            CreateMenuItem(Properties.Resources.str_Paste, "Parent.Parent.PasteReleasePositionCommand"),
-                           CreateMenuItem(Properties.Resources.str_Delete, "Parent.Parent.DeleteSelectedItemCommand")
+                           CreateMenuItem(Properties.Resources.str_Delete, "Parent.Parent.DeleteSelectedItemCommand"),
+                           CreateMenuItem(Properties.Resources.str_BroadcastPosition_EditBroadcastDDD, "EditBroadcastCommand"),
+                           CreateMenuItem("Unselect", "UnselectItemCommand")
                        }
                    };
         }
