@@ -302,6 +302,14 @@ namespace GarlaNia.Model.Managers
             List<BroadcastReleasePosition> releases = day.Positions.OfType<BroadcastReleasePosition>().ToList();
             foreach (BroadcastTemplatePosition template in day.Positions.OfType<BroadcastTemplatePosition>())
             {
+                // a template that a release of the same broadcast overlaps is hidden on the day and is not released again
+                if (day.Positions.OfType<BroadcastReleasePosition>().Any(x => x.ModelState != ModelStateEnum.Delete
+                    && x.BroadcastId == template.BroadcastId
+                    && x.TimeStart < template.TimeStart + template.Duration && template.TimeStart < x.TimeStart + x.Duration))
+                {
+                    continue;
+                }
+
                 BroadcastReleasePosition release = new BroadcastReleasePosition
                 {
                     BroadcastId = template.BroadcastId,

@@ -36,28 +36,29 @@ namespace GarlaNia.Tests.Model
         }
 
         [Fact]
-        public void SignDayStoresItsTemplatesAsReleasesAndUnsignDayShowsTheTemplatesAgainOnlyWhereNoReleaseReplacesThem()
+        public void SignDayStoresItsTemplatesAsReleasesSaveOnesThatAReleaseOfTheirBroadcastOverlapsAndUnsignDayShowsTheTemplatesAgainOnlyWhereNoReleaseReplacesThem()
         {
             BroadcastDataStore store = HostStore.Create();
             store.AddTemplate(HostStore.News, TimeSpan.FromHours(8), Day);
+            store.AddTemplate(HostStore.Music, TimeSpan.FromHours(10), Day);
+            store.AddRelease(HostStore.Music, Day, new TimeSpan(10, 10, 0), TimeSpan.FromMinutes(30));
             BroadcastModelManager manager = new BroadcastModelManager(store);
             BroadcastUnsignedDay unsigned = (BroadcastUnsignedDay)manager.GetBroadcastDays(HostStore.Network, Day, 1).Single();
 
             IBroadcastDay signed = manager.SignDay(unsigned);
 
-            BroadcastReleasePosition release = Assert.IsType<BroadcastReleasePosition>(Assert.Single(Assert.IsType<BroadcastSignedDay>(signed).Positions));
-            Assert.True(release.CreatedFromTemplate);
-            Assert.Equal(TimeSpan.FromHours(8), Assert.Single(store.ReleasePositions).TimeStart);
+            Assert.IsType<BroadcastSignedDay>(signed);
+            Assert.Equal(new[] { (HostStore.Music, 610.0, false), (HostStore.News, 480.0, true) },
+                signed.Positions.Cast<BroadcastReleasePosition>().Select(x => (x.BroadcastId, x.TimeStart.TotalMinutes, x.CreatedFromTemplate)));
 
             store.AddTemplate(HostStore.Music, TimeSpan.FromHours(9), Day);
-            Assert.Single(manager.GetBroadcastDays(HostStore.Network, Day, 1).Single().Positions);
+            Assert.Equal(2, manager.GetBroadcastDays(HostStore.Network, Day, 1).Single().Positions.Count);
 
             IBroadcastDay unsignedAgain = manager.UnsignDay(HostStore.Network, Day);
 
             Assert.IsType<BroadcastUnsignedDay>(unsignedAgain);
             Assert.Empty(store.SignedDays);
-            Assert.Equal(new[] { typeof(BroadcastTemplatePosition), typeof(BroadcastReleasePosition) },
-                unsignedAgain.Positions.Select(x => x.GetType()));
+            Assert.Equal(new[] { 10, 9 }, unsignedAgain.Positions.OfType<BroadcastTemplatePosition>().Select(x => x.TimeStart.Hours));
         }
 
         [Fact]

@@ -48,7 +48,7 @@ namespace GarlaNia.Tests.ViewModels
         }
 
         [Fact]
-        public void OkSavesTheBroadcastsAndTheSelectedBroadcastsTemplatesThroughTheManager()
+        public void OkSavesTheBroadcastsAndTheTemplatesOfEveryBroadcastThroughTheManager()
         {
             BroadcastExtendedEditorViewModel editor = new BroadcastExtendedEditorViewModel();
             editor.AddBroadcastCommand.Execute(null);
@@ -56,6 +56,7 @@ namespace GarlaNia.Tests.ViewModels
             editor.SelectedBroadcast.Name = "Morning news";
             editor.SelectedTemplate = editor.BroadcastTemplates.Single();
             editor.DeleteTemplateCommand.Execute(null);
+            editor.SelectedBroadcast = editor.Broadcasts.Last();
 
             editor.OkClick();
 

@@ -26,10 +26,11 @@ namespace GarlaNia.Tests.ViewModels
         }
 
         [Fact]
-        public void ReleaseIsMadeFromATemplatePositionAndDeletedBackToOne()
+        public void PositionsAreListedByDayAndStartTimeAndAReleaseIsMadeFromATemplatePositionAndDeletedBackToOne()
         {
             Assert.False(_editor.ShowNetworkSelector);
             Assert.Equal(8, _editor.Positions.Count);
+            Assert.Equal(new[] { 8, 12 }, _editor.Positions.Where(x => x.Date == DateTime.Today.AddDays(1)).Select(x => x.TimeStart.Hours));
             _editor.SelectedPosition = _editor.Positions[0];
 
             _editor.CreateReleaseCommand.Execute(null);

@@ -25,7 +25,7 @@ namespace GarlaNia.UI.ViewModels.Dialogs.Broadcasts
         private IBroadcast _selectedBroadcast;
         private BroadcastTemplatePosition _selectedTemplate;
         private int _selectedNetworkId;
-        private List<BroadcastTemplatePosition> _templates;
+        private List<BroadcastTemplatePosition> _templates = new List<BroadcastTemplatePosition>();
         public override string WindowTitle { get; set; }
         public ICommand AddBroadcastCommand { get; private set; }
         public ICommand DeleteBroadcastCommand { get; private set; }
@@ -200,6 +200,7 @@ namespace GarlaNia.UI.ViewModels.Dialogs.Broadcasts
             }
             template.SetModelState(ModelStateEnum.New);
 
+            _templates?.Add(template);
             BroadcastTemplates.Add(template);
             SelectedTemplate = template;
         }
@@ -258,7 +259,7 @@ namespace GarlaNia.UI.ViewModels.Dialogs.Broadcasts
         // -------------------------------------------------
         protected override bool ViewModelToModel()
         {
-            return _modelManager.UpdateBroadcasts(Broadcasts) && _modelManager.UpdateTemplatePositions(BroadcastTemplates);
+            return _modelManager.UpdateBroadcasts(Broadcasts) && _modelManager.UpdateTemplatePositions(_templates);
         }
     }
 }

@@ -97,6 +97,7 @@ namespace GarlaNia.UI.ViewModels.Dialogs.BroadcastReleases
 			{
 				_selectedPosition = value;
 				SelectedReleasePosition = _selectedPosition as BroadcastReleasePosition;
+				OnPropertyChanged();
 			}
 		}
 
@@ -267,7 +268,7 @@ namespace GarlaNia.UI.ViewModels.Dialogs.BroadcastReleases
 
 			var positions = _modelManager.GetBroadcastPositions( network_id, _broadcast, StartDate, DayCount )?
 										 .OrderBy( x => x.Date )
-										 .ThenBy( x => x.Duration )
+										 .ThenBy( x => x.TimeStart )
 										 .ThenBy( x => x.BroadcastId )
 										 .ToList();
 
