@@ -72,7 +72,7 @@ namespace GarlaNia.UI.ViewModels.Dialogs.Broadcasts
         {
             BroadcastTemplates.Clear();
             if (SelectedBroadcast == null) return;
-            _templates?.Where(x => x.Broadcast.Id == SelectedBroadcast.Id).ToList().ForEach(BroadcastTemplates.Add);
+            _templates?.Where(x => x.Broadcast == SelectedBroadcast).ToList().ForEach(BroadcastTemplates.Add);
         }
         public BroadcastTemplatePosition SelectedTemplate
         {
@@ -158,6 +158,7 @@ namespace GarlaNia.UI.ViewModels.Dialogs.Broadcasts
 
             if (SelectedBroadcast.ModelState == ModelStateEnum.New)
             {
+                _templates?.RemoveAll(x => x.Broadcast == SelectedBroadcast);
                 Broadcasts.Remove(SelectedBroadcast);
             }
             else
