@@ -48,6 +48,7 @@ namespace GarlaNia.UI.Views.CustomControls
         private void OnLoaded(object sender, RoutedEventArgs e)
         {
             _loaded = true;
+            _viewModel = DataContext as BlockViewModel;
 
             Redraw();
         }

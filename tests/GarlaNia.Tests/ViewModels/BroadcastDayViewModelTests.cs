@@ -1,5 +1,6 @@
 using System;
 using System.Linq;
+using System.Reflection;
 using GarlaNia.Model.Managers;
 using GarlaNia.Model.Models.Positions;
 using GarlaNia.UI.Support.IntervalHelpers;
@@ -30,6 +31,16 @@ namespace GarlaNia.Tests.ViewModels
         private static BasePositionViewModel At(BaseDayViewModel day, int hours, int minutes)
         {
             return day.Broadcasts.Single(x => x.TimeStart == new TimeSpan(hours, minutes, 0));
+        }
+
+        /// <summary>
+        /// The key enums belong to WPF's WindowsBase, which the tests have at run time only
+        /// </summary>
+        private static void PressKey(BasePositionViewModel position, string key, string modifiers)
+        {
+            MethodInfo onKeyDown = typeof(BasePositionViewModel).GetMethod("OnKeyDown");
+            ParameterInfo[] parameters = onKeyDown.GetParameters();
+            onKeyDown.Invoke(position, new[] { Enum.Parse(parameters[0].ParameterType, key), Enum.Parse(parameters[1].ParameterType, modifiers) });
         }
 
         [Fact]
@@ -78,6 +89,18 @@ namespace GarlaNia.Tests.ViewModels
 
             Assert.False(At(day, 10, 10).Collision);
             Assert.True(At(day, 11, 10).Collision);
+        }
+
+        [Fact]
+        public void ControlLeftShortensAPositionByAMinuteButNotBelowOneMinute()
+        {
+            AddRelease(8, 0, 2);
+            BasePositionViewModel position = At(LoadDay(), 8, 0);
+
+            PressKey(position, "Left", "Control");
+            PressKey(position, "Left", "Control");
+
+            Assert.Equal(TimeSpan.FromMinutes(1), position.Duration);
         }
 
         [Fact]

@@ -48,6 +48,7 @@ namespace BELTEZO.Plugins2017.BL.GarlaNia.UI.Views.CustomControls
         private void OnLoaded(object sender, RoutedEventArgs e)
         {
             _loaded = true;
+            _viewModel = this.DataContext as BlockViewModel;
             Redraw();
         }
 

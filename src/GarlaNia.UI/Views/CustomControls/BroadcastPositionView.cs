@@ -61,6 +61,7 @@ namespace BELTEZO.Plugins2017.BL.GarlaNia.UI.Views.CustomControls
 		private void OnLoaded(object _sender0, RoutedEventArgs _e0)
 		{
 			_loaded = true;
+			_viewModel = DataContext as BasePositionViewModel;
 			_parent = VisualTreeHelper.GetParent(this) as Canvas;
 			Redraw();
 			UpdateResizableFramePosition();

@@ -255,6 +255,10 @@ namespace GarlaNia.UI.ViewModels.CustomControls.Grids
 				{
 					case MessageBoxResult.Yes:
 						SaveDay(dayViewModel);
+						if (dayViewModel.HasChanges)
+						{
+							return false;
+						}
 						break;
 					case MessageBoxResult.No:
 						break;

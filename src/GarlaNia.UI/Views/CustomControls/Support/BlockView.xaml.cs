@@ -13,6 +13,7 @@ namespace BELTEZO.Plugins2017.BL.GarlaNia.UI.Views.CustomControls.Support
 	{
 		private BaseBlockViewModel _viewModel;
 		private Size _parentSize;
+		private double _pathOffset;
 
 		public BlockView()
 		{
@@ -31,6 +32,7 @@ namespace BELTEZO.Plugins2017.BL.GarlaNia.UI.Views.CustomControls.Support
 			var offset = e.NewSize.Width / 30d;
 			SizePath(PathStart, offset);
 			SizePath(PathEnd, offset);
+			_pathOffset = offset;
 		}
 
 		public void UpdateParentSize(Size new_size)
@@ -68,7 +70,7 @@ namespace BELTEZO.Plugins2017.BL.GarlaNia.UI.Views.CustomControls.Support
 			points.Points = new PointCollection(new[]
 			{
 				new Point(controlPoint1.X, controlPoint1.Y),
-				new Point(controlPoint2.X, controlPoint2.Y - offset/4 * 3),
+				new Point(controlPoint2.X, controlPoint2.Y - (offset - _pathOffset)/4 * 3),
 				new Point(left_margin + 20 + offset, offset / 2),
 				new Point(left_margin + 20 + offset, offset),
 			});

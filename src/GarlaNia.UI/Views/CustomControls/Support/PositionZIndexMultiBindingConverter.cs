@@ -10,9 +10,9 @@ namespace GarlaNia.UI.Views.CustomControls.Support.Converters
 		public object Convert(object[] _values, Type _target_type, object _parameter,
 			System.Globalization.CultureInfo _culture)
 		{
-			var collision = (bool)_values[0];
-			var nesting_level = (int)_values[1];
-			var selected = (bool)_values[2];
+			var collision = _values[0] is true;
+			var nesting_level = _values[1] as int? ?? 0;
+			var selected = _values[2] is true;
 
 			return selected ? 200 : collision ? nesting_level + 1 : nesting_level;
 		}

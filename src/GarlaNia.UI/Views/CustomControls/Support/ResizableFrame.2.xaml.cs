@@ -77,8 +77,8 @@ namespace BELTEZO.Plugins2017.BL.GarlaNia.UI.Views.CustomControls.Support
             Height = position.Height;
             Margin = new Thickness(position.X, position.Y, 0, 0);
             _boundary = boundary ?? new Area(
-                double.MinValue,
-                double.MinValue,
+                double.MinValue / 2,
+                double.MinValue / 2,
                 double.MaxValue,
                 double.MaxValue);
         }
@@ -394,13 +394,13 @@ namespace BELTEZO.Plugins2017.BL.GarlaNia.UI.Views.CustomControls.Support
                 drag_y = cur_pos.Height - MIN_HIEGHT;
             }
             // корректируем полученный офсет
-            if (Math.Abs(drag_x) > Math.Abs(drag_y))
+            if (Math.Abs(drag_x) * Ratio > Math.Abs(drag_y))
             {
-                drag_x = drag_y;
+                drag_x = drag_y / Ratio;
             }
-            else if (Math.Abs(drag_y) > Math.Abs(drag_x))
+            else if (Math.Abs(drag_y) > Math.Abs(drag_x) * Ratio)
             {
-                drag_y = drag_x;
+                drag_y = drag_x * Ratio;
             }
             return new Area(drag_x, drag_y, -drag_x, -drag_y);
         }
@@ -437,13 +437,13 @@ namespace BELTEZO.Plugins2017.BL.GarlaNia.UI.Views.CustomControls.Support
                 drag_x = _boundary.X + _boundary.Width - (cur_pos.X + cur_pos.Width);
             }
             // корректируем полученный офсет
-            if (Math.Abs(drag_x) > Math.Abs(drag_y))
+            if (Math.Abs(drag_x) > Math.Abs(drag_y) * Ratio)
             {
-                drag_x = -drag_y;
+                drag_x = -drag_y * Ratio;
             }
-            else if (Math.Abs(drag_y) > Math.Abs(drag_x))
+            else if (Math.Abs(drag_y) * Ratio > Math.Abs(drag_x))
             {
-                drag_y = -drag_x;
+                drag_y = -drag_x / Ratio;
             }
             return new Area(0, drag_y, drag_x, -drag_y);
         }
@@ -480,13 +480,13 @@ namespace BELTEZO.Plugins2017.BL.GarlaNia.UI.Views.CustomControls.Support
                 drag_y = MIN_HIEGHT - cur_pos.Height;
             }
             // корректируем полученный офсет
-            if (Math.Abs(drag_x) > Math.Abs(drag_y))
+            if (Math.Abs(drag_x) > Math.Abs(drag_y) * Ratio)
             {
-                drag_x = -drag_y;
+                drag_x = -drag_y * Ratio;
             }
-            else if (Math.Abs(drag_y) > Math.Abs(drag_x))
+            else if (Math.Abs(drag_y) * Ratio > Math.Abs(drag_x))
             {
-                drag_y = -drag_x;
+                drag_y = -drag_x / Ratio;
             }
             return new Area(drag_x, 0, -drag_x, drag_y);
         }
@@ -523,13 +523,13 @@ namespace BELTEZO.Plugins2017.BL.GarlaNia.UI.Views.CustomControls.Support
                 drag_y = MIN_HIEGHT - cur_pos.Height;
             }
             // корректируем полученный офсет
-            if (Math.Abs(drag_x) > Math.Abs(drag_y))
+            if (Math.Abs(drag_x) > Math.Abs(drag_y) * Ratio)
             {
-                drag_x = drag_y;
+                drag_x = drag_y * Ratio;
             }
-            else if (Math.Abs(drag_y) > Math.Abs(drag_x))
+            else if (Math.Abs(drag_y) * Ratio > Math.Abs(drag_x))
             {
-                drag_y = drag_x;
+                drag_y = drag_x / Ratio;
             }
             return new Area(0, 0, drag_x, drag_y);
         }
@@ -650,7 +650,7 @@ namespace BELTEZO.Plugins2017.BL.GarlaNia.UI.Views.CustomControls.Support
             }
             DragChangedEventArgs args = new DragChangedEventArgs(pos, offset);
             // координаты могут поменяться в хэндлере события
-            DragDelta?.Invoke(this, new DragChangedEventArgs(pos, offset));
+            DragDelta?.Invoke(this, args);
             if (args.EnableFrameMove)
             {
                 // применяем сдвиг гланой рамке

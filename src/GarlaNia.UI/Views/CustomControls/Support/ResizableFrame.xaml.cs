@@ -66,7 +66,7 @@ namespace GarlaNia.UI.Views.CustomControls.Support
             Width  = pPosition.Width;
             Height = pPosition.Height;
             Margin = new Thickness(pPosition.X, pPosition.Y, 0, 0);
-            _boundary = pBoundary ?? new Area(double.MinValue, double.MinValue, double.MaxValue, double.MaxValue);
+            _boundary = pBoundary ?? new Area(double.MinValue / 2, double.MinValue / 2, double.MaxValue, double.MaxValue);
         }
 
         public Area GetCurrentPosition()
@@ -365,13 +365,13 @@ namespace GarlaNia.UI.Views.CustomControls.Support
                 pDragY = pCurPos.Height - MIN_HIEGHT;
             }
             
-            if (Math.Abs(pDragX) > Math.Abs(pDragY))
+            if (Math.Abs(pDragX) * Ratio > Math.Abs(pDragY))
             {
-                pDragX = pDragY;
+                pDragX = pDragY / Ratio;
             }
-            else if (Math.Abs(pDragY) > Math.Abs(pDragX))
+            else if (Math.Abs(pDragY) > Math.Abs(pDragX) * Ratio)
             {
-                pDragY = pDragX;
+                pDragY = pDragX * Ratio;
             }
             
             return new Area(pDragX, pDragY, -pDragX, -pDragY);
@@ -409,13 +409,13 @@ namespace GarlaNia.UI.Views.CustomControls.Support
                 pDragX = _boundary.X + _boundary.Width - (pCurPos.X + pCurPos.Width);
             }
             
-            if (Math.Abs(pDragX) > Math.Abs(pDragY))
+            if (Math.Abs(pDragX) > Math.Abs(pDragY) * Ratio)
             {
-                pDragX = -pDragY;
+                pDragX = -pDragY * Ratio;
             }
-            else if (Math.Abs(pDragY) > Math.Abs(pDragX))
+            else if (Math.Abs(pDragY) * Ratio > Math.Abs(pDragX))
             {
-                pDragY = -pDragX;
+                pDragY = -pDragX / Ratio;
             }
             
             return new Area(0, pDragY, pDragX, -pDragY);
@@ -453,13 +453,13 @@ namespace GarlaNia.UI.Views.CustomControls.Support
                 pDragY = MIN_HIEGHT - pCurPos.Height;
             }
             
-            if (Math.Abs(pDragX) > Math.Abs(pDragY))
+            if (Math.Abs(pDragX) > Math.Abs(pDragY) * Ratio)
             {
-                pDragX = -pDragY;
+                pDragX = -pDragY * Ratio;
             }
-            else if (Math.Abs(pDragY) > Math.Abs(pDragX))
+            else if (Math.Abs(pDragY) * Ratio > Math.Abs(pDragX))
             {
-                pDragY = -pDragX;
+                pDragY = -pDragX / Ratio;
             }
             
             return new Area(pDragX, 0, -pDragX, pDragY);
@@ -497,13 +497,13 @@ namespace GarlaNia.UI.Views.CustomControls.Support
                 pDragY = MIN_HIEGHT - pCurPos.Height;
             }
             
-            if (Math.Abs(pDragX) > Math.Abs(pDragY))
+            if (Math.Abs(pDragX) > Math.Abs(pDragY) * Ratio)
             {
-                pDragX = pDragY;
+                pDragX = pDragY * Ratio;
             }
-            else if (Math.Abs(pDragY) > Math.Abs(pDragX))
+            else if (Math.Abs(pDragY) * Ratio > Math.Abs(pDragX))
             {
-                pDragY = pDragX;
+                pDragY = pDragX / Ratio;
             }
             
             return new Area(0, 0, pDragX, pDragY);

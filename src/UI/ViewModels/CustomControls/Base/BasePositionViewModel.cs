@@ -191,7 +191,7 @@ namespace GarlaNia.UI.ViewModels.CustomControls
                         SelectPreviousDayNeighborhoodPosition();
                         break;
                     case ModifierKeys.Control:
-                        Model.Duration -= TimeSpan.FromMinutes(1);
+                        Model.Duration = Model.Duration > TimeSpan.FromMinutes(1) ? Model.Duration - TimeSpan.FromMinutes(1) : TimeSpan.FromMinutes(1);
                         break;
                     case ModifierKeys.Shift:
                         var duration = TimeSpan.FromMinutes(10);

@@ -90,6 +90,7 @@ namespace GarlaNia.UI.Views.CustomControls
         private void OnLoaded(object sender, RoutedEventArgs e)
         {
             _loaded = true;
+            _viewModel = DataContext as BasePositionViewModel;
             _parent = VisualTreeHelper.GetParent(this) as Canvas;
             if (_parent == null)
             {

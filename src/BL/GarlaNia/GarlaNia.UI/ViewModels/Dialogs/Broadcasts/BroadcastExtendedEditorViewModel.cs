@@ -32,7 +32,7 @@ namespace BELTEZO.Plugins2017.BL.GarlaNia.UI.ViewModels.Dialogs.Broadcasts
         IBroadcast _selectedBroadcast;
         BroadcastTemplatePosition _selectedTemplate;
         int _selectedNetworkId;
-        List<BroadcastTemplatePosition> _templates;
+        List<BroadcastTemplatePosition> _templates = new List<BroadcastTemplatePosition>();
 
         #endregion
 
@@ -86,7 +86,7 @@ namespace BELTEZO.Plugins2017.BL.GarlaNia.UI.ViewModels.Dialogs.Broadcasts
                 return;
 
             _templates
-                .Where(x => x.Broadcast.Id == SelectedBroadcast.Id)
+                .Where(x => x.Broadcast == SelectedBroadcast)
                 .ToList()
                 .ForEach(BroadcastTemplates.Add);
         }
@@ -217,6 +217,7 @@ namespace BELTEZO.Plugins2017.BL.GarlaNia.UI.ViewModels.Dialogs.Broadcasts
                 return;
 
             template.SetModelState(ModelStateEnum.Created);
+            _templates?.Add(template);
             BroadcastTemplates.Add(template);
             SelectedTemplate = template;
         }
@@ -269,7 +270,7 @@ namespace BELTEZO.Plugins2017.BL.GarlaNia.UI.ViewModels.Dialogs.Broadcasts
 
         protected override bool ViewModelToModel()
         {
-            return _modelManager.UpdateBroadcasts(Broadcasts) && _modelManager.UpdateTemplatePositions(BroadcastTemplates);
+            return _modelManager.UpdateBroadcasts(Broadcasts) && _modelManager.UpdateTemplatePositions(_templates);
         }
     }
 }
