@@ -1,24 +1,37 @@
+using System.Diagnostics;
 using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Controls.Primitives;
+using GarlaNia.UI.ViewModels;
 using WpfUtils.Windows.BaseViews;
-using BELTEZO.Plugins2017.BL.GarlaNia.UI.ViewModels;
 
-namespace BELTEZO.Plugins2017.BL.GarlaNia.UI.Views
+namespace GarlaNia.UI.Views
 {
-    /// <summary>
-    /// Interaction logic for MainPluginView.xaml
-    /// </summary>
     public partial class MainPluginView : BaseView
     {
-        public MainPluginView() : base()
+        public MainPluginView()
         {
             InitializeComponent();
+            
             DataContextChanged += OnDataContextChanged;
         }
 
         private void OnDataContextChanged(object sender, DependencyPropertyChangedEventArgs e)
         {
-            if (DataContext is MainPluginViewModel view_model)
-                view_model.View = this;
+            if (!(DataContext is MainPluginViewModel viewModel)) return;
+
+            viewModel.View = this;
+            viewModel.ParentWindow = Process.GetCurrentProcess().MainWindowHandle;
+        }
+
+        private void CommonSettingsButton_OnClick(object sender, RoutedEventArgs e)
+        {
+            if (CommonSettingsButton.ContextMenu == null) return;
+            
+            CommonSettingsButton.ContextMenu.Placement = PlacementMode.Bottom;
+            CommonSettingsButton.ContextMenu.PlacementTarget = sender as Button;
+            CommonSettingsButton.ContextMenu.DataContext = DataContext;
+            CommonSettingsButton.ContextMenu.IsOpen = true;
         }
     }
 }

@@ -1,54 +1,55 @@
 using System;
 using System.Windows;
-using System.Windows.Input;
 using System.Windows.Controls;
-using BELTEZO.Plugins2017.BL.GarlaNia.UI.ViewModels.CustomControls;
-using WpfUtils.CustomControls.Standard;
+using System.Windows.Input;
+using GarlaNia.UI.ViewModels.CustomControls.DjinBlock;
 
-
-namespace BELTEZO.Plugins2017.BL.GarlaNia.UI.Views.CustomControls
+namespace GarlaNia.UI.Views.CustomControls
 {
-    /// <summary>
-    /// Interaction logic for BlockView.xaml
-    /// </summary>
     public partial class BlockView
     {
-        BlockViewModel _viewModel;
+        private BlockViewModel _viewModel;
         private Size _parentSize;
         private bool _loaded;
+
         public BlockView()
         {
             InitializeComponent();
-            this.DataContextChanged += OnDataContextChanged;
-            this.Loaded += OnLoaded;
-            this.Unloaded += OnUnloaded;
-            this.SizeChanged += OnSizeChanged;
-            this.PreviewMouseDown += OnPreviewMouseDown;
+            
+            DataContextChanged += OnDataContextChanged;
+            Loaded += OnLoaded;
+            Unloaded += OnUnloaded;
+            SizeChanged += OnSizeChanged;
+            PreviewMouseDown += OnPreviewMouseDown;
         }
 
         private void OnPreviewMouseDown(object sender, MouseButtonEventArgs e)
         {
-            if (e.ChangedButton != MouseButton.Left && e.ChangedButton != MouseButton.Right)
+            if(e.ChangedButton != MouseButton.Left && e.ChangedButton != MouseButton.Right)
             {
                 e.Handled = true;
                 return;
             }
 
-            var additive_select = Keyboard.Modifiers == ModifierKeys.Control;
-            _viewModel?.SetSelected(_viewModel, additive_select);
+            var extendSelection = Keyboard.Modifiers == ModifierKeys.Control;
+
+            _viewModel?.SetSelected(_viewModel, extendSelection);
+
             e.Handled = true;
         }
 
         private void OnDataContextChanged(object sender, DependencyPropertyChangedEventArgs e)
         {
-            _viewModel = this.DataContext as BlockViewModel;
+            _viewModel = DataContext as BlockViewModel;
+
             _viewModel?.SetView(this);
         }
 
         private void OnLoaded(object sender, RoutedEventArgs e)
         {
             _loaded = true;
-            _viewModel = this.DataContext as BlockViewModel;
+            _viewModel = DataContext as BlockViewModel;
+
             Redraw();
         }
 
@@ -62,26 +63,28 @@ namespace BELTEZO.Plugins2017.BL.GarlaNia.UI.Views.CustomControls
             UpdateContentVisibility(e);
         }
 
-        public void UpdateParentSize(Size new_size)
+        public void SetParentSizeAndRedraw(Size new_size)
         {
             _parentSize = new_size;
+
             Redraw();
         }
 
         public void Redraw()
         {
-            if (!_loaded)
-                return;
+            if (!_loaded) return;
 
-            if (_viewModel == null)
-                return;
+            if (_viewModel == null) return;
 
-			var x = 0d;
+            var left = 0d;
+
             Width = 20;
-            Height = Math.Max(0, _parentSize.Height / 1440.0 * _viewModel.Model.Duration.TotalMinutes);
-            var y = Math.Min(_parentSize.Height, _parentSize.Height / 1440.0 * _viewModel.Model.TimeStart.TotalMinutes);
-            Canvas.SetLeft(this, x + 0);
-            Canvas.SetTop(this, y);
+            Height = Math.Max(0, _parentSize.Height / 1440 * _viewModel.Model.Duration.TotalMinutes);
+
+            var top = Math.Min(_parentSize.Height, _parentSize.Height / 1440 * _viewModel.Model.TimeStart.TotalMinutes);
+            
+            Canvas.SetLeft(this, left);
+            Canvas.SetTop(this, top);
         }
 
         private void UpdateContentVisibility(SizeChangedEventArgs e)

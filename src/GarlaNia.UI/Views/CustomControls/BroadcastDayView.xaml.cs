@@ -1,69 +1,97 @@
+using System;
 using System.Windows;
 using System.Windows.Input;
-using BELTEZO.Plugins2017.BL.GarlaNia.UI.ViewModels.CustomControls;
-using BELTEZO.Plugins2017.BL.GarlaNia.UI.Views.CustomControls.Support;
+using GarlaNia.UI.ViewModels.CustomControls;
 
-namespace BELTEZO.Plugins2017.BL.GarlaNia.UI.Views.CustomControls
+namespace GarlaNia.UI.Views.CustomControls
 {
-	/// <summary>
-	///     Логика взаимодействия для BroadcastDayView.xaml
-	/// </summary>
-	public partial class BroadcastDayView
-	{
-		public BaseDayViewModel ViewModel { get; private set; }
+    public partial class BroadcastDayView : IDayView
+    {
+        private bool _loaded;
 
-		public BroadcastDayView()
-		{
-			InitializeComponent();
-			DataContextChanged += OnDataContextChanged;
+        private BaseDayViewModel _viewModel;
 
-			Loaded += OnLoaded;
-		}
+        public BroadcastDayView()
+        {
+            InitializeComponent();
+            DataContextChanged += OnDataContextChanged;
+            Loaded += OnLoaded;
+            BackgroundRectangle.PreviewMouseDown += OnMouseDown;
+            BackgroundSelectedRectangle.PreviewMouseDown += OnMouseDown;
+            MainCanvas.SizeChanged += OnSizeChanged;
+        }
 
-		private void OnLoaded(object sender, RoutedEventArgs e)
-		{
-			ViewModel.LoadContent();
-		}
+        private void OnDataContextChanged(object sender, DependencyPropertyChangedEventArgs e)
+        {
+            _viewModel = DataContext as BaseDayViewModel;
+        }
 
-		private void OnDataContextChanged(object sender, DependencyPropertyChangedEventArgs args)
-		{
-			ViewModel = DataContext as BaseDayViewModel;
-			ViewModel?.SetView(this);
-		}
+        private void OnLoaded(object sender, RoutedEventArgs e)
+        {
+            if (!_loaded)
+            {
+                _viewModel.LoadContent();
+            }
 
-		private void Canvas_OnSizeChanged(object sender, SizeChangedEventArgs args)
-		{
-			ViewModel?.UpdateChildSize(args.NewSize);
-		}
+            _loaded = true;
+        }
 
-		private void Day_OnMouseDown(object sender, MouseButtonEventArgs e)
-		{
-			var use_multi_select = Keyboard.Modifiers == ModifierKeys.Control;
+        private void OnMouseDown(object sender, MouseButtonEventArgs e)
+        {
+            e.Handled = true;
 
-			ViewModel?.SetSelected(ViewModel, use_multi_select);
+            if (e.ChangedButton != MouseButton.Left && e.ChangedButton != MouseButton.Right)
+            {
+                return;
+            }
 
-			Focus();
-			e.Handled = true;
-		}
+            var ctrl_pressed = Keyboard.Modifiers == ModifierKeys.Control;
 
-		public void AddPositionView(BroadcastPositionView view)
-		{
-			if (!MainCanvas.Children.Contains(view))
-			{
-				MainCanvas.Children.Add(view);
-			}
+            _viewModel?.SetSelected(_viewModel, ctrl_pressed);
 
-			view.UpdateParentSize(MainCanvas.RenderSize);
-		}
+            Focus();
+        }
 
-		public void AddBlockView(BlockView view)
-		{
-			if (!MainCanvas.Children.Contains(view))
-			{
-				MainCanvas.Children.Add(view);
-			}
+        private void OnSizeChanged(object sender, SizeChangedEventArgs args)
+        {
+            _viewModel?.UpdateChildSize(args.NewSize);
+        }
 
-			view.UpdateParentSize(MainCanvas.RenderSize);
-		}
-	}
+        void IDayView.AddPositionView(IPositionView view)
+        {
+            var elem = view as UIElement;
+            if (elem == null)
+            {
+                return;
+            }
+
+            if (!MainCanvas.Children.Contains(elem))
+            {
+                MainCanvas.Children.Add(elem);
+            }
+        }
+
+        void IDayView.AddBlockView(BlockView view)
+        {
+            if (!MainCanvas.Children.Contains(view))
+            {
+                MainCanvas.Children.Add(view);
+            }
+
+            view.SetParentSizeAndRedraw(MainCanvas.RenderSize);
+        }
+
+        void IDayView.ClearChildren()
+        {
+            MainCanvas.Children.Clear();
+        }
+
+        void IDayView.RemoveChild(UIElement child)
+        {
+            if (MainCanvas.Children.Contains(child))
+            {
+                MainCanvas.Children.Remove(child);
+            }
+        }
+    }
 }

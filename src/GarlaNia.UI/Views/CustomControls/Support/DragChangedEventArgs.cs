@@ -1,13 +1,12 @@
 using System;
 
-namespace BELTEZO.Plugins2017.BL.GarlaNia.UI.Views.CustomControls.Support
+namespace GarlaNia.UI.Views.CustomControls.Support
 {
-    /// <summary>
-    /// Аргументы события перемещения / изменения размера рамки
-    /// </summary>
     public class DragChangedEventArgs : EventArgs
     {
-        #region Construction and destruction methods
+        public Area NewPosition { get; }
+        public Area Offset { get; }
+        public bool EnableFrameMove { get; }
 
         public DragChangedEventArgs(Area new_position, Area offset, bool enable_frame_move = true)
         {
@@ -15,15 +14,5 @@ namespace BELTEZO.Plugins2017.BL.GarlaNia.UI.Views.CustomControls.Support
             Offset = offset;
             EnableFrameMove = enable_frame_move;
         }
-
-        #endregion
-
-        #region Properties
-
-        public Area NewPosition { get; }
-        public Area Offset { get; }
-        public bool EnableFrameMove { get; }
-
-        #endregion
     }
 }

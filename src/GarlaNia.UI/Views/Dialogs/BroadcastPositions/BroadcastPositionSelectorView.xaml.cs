@@ -1,30 +1,23 @@
 using System.Windows.Controls;
-using BELTEZO.Plugins2017.BL.GarlaNia.Model.Models;
-using BELTEZO.Plugins2017.BL.GarlaNia.UI.ViewModels.Dialogs.Broadcasts;
+using GarlaNia.Model.Models;
+using GarlaNia.UI.ViewModels.Dialogs.Broadcasts;
 using WpfUtils.Windows.BaseViews;
 
-namespace BELTEZO.Plugins2017.BL.GarlaNia.UI.Views.Dialogs.BroadcastPositions
+namespace GarlaNia.UI.Views.Dialogs.BroadcastPositions
 {
-
-    /// <summary>
-    /// Interaction logic for BroadcastPositionSelectorView.xaml
-    /// </summary>
     public partial class BroadcastPositionSelectorView : BaseView
     {
-        public BroadcastPositionSelectorView() : base()
+        public BroadcastPositionSelectorView()
         {
             InitializeComponent();
         }
 
         private void DataGrid_OnSelectedCellsChanged(object sender, SelectedCellsChangedEventArgs e)
         {
-            if (!(MainDataGrid.SelectedItem is Broadcast bc))
-                return;
+            if (!(MainDataGrid.SelectedItem is Broadcast broadcast)) return;
+            if (!(DataContext is BroadcastSelectorViewModel viewModel)) return;
 
-            if (!(DataContext is BroadcastSelectorViewModel model))
-                return;
-
-            model.Duration = bc.DurationDefault;
+            viewModel.Duration = broadcast.DurationDefault;
         }
     }
 }
