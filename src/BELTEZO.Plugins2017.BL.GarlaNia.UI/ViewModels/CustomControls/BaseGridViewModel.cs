@@ -239,13 +239,13 @@ namespace BELTEZO.Plugins2017.BL.GarlaNia.UI.ViewModels.CustomControls
                     }
                     break;
 
-                case GarlaNiaockPositionViewModel argv:
+                case BroadcastBlockPositionViewModel argv:
                     {
-                        var model = argv.Model as GarlaNiaockPosition;
+                        var model = argv.Model as BroadcastBlockPosition;
                         if (model == null) return;
 
                         //Copy model;
-                        _copiedBroadcastPosition = new GarlaNiaockPosition().UpdateModel(model);
+                        _copiedBroadcastPosition = new BroadcastBlockPosition().UpdateModel(model);
                         _copiedBroadcastPosition.Broadcast = argv.Model.Broadcast;
                     }
                     break;

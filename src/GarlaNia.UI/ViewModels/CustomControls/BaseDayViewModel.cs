@@ -6,7 +6,7 @@ using System.Windows.Input;
 using GarlaNia.Model.ModelExtensions;
 using GarlaNia.Model.Models.Positions;
 using GarlaNia.UI.Support.IntervalHelpers;
-using GarlaNia.UI.ViewModels.CustomControls.DjinBlock;
+using GarlaNia.UI.ViewModels.CustomControls.Blocks;
 using GarlaNia.UI.ViewModels.CustomControls.Grids;
 using GarlaNia.UI.ViewModels.CustomControls.Positions;
 using GarlaNia.UI.ViewModels.Dialogs;
@@ -229,7 +229,7 @@ namespace GarlaNia.UI.ViewModels.CustomControls
             {
                 BroadcastReleasePosition => new BroadcastReleasePositionViewModel(model, this),
                 BroadcastTemplatePosition => new BroadcastTemplatePositionViewModel(model, this),
-                _ => new GarlaNiaockPositionViewModel(model, this)
+                _ => new BroadcastBlockPositionViewModel(model, this)
             };
 
             _broadcasts.Add(view_model);

@@ -2,7 +2,7 @@ using System;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
-using GarlaNia.UI.ViewModels.CustomControls.DjinBlock;
+using GarlaNia.UI.ViewModels.CustomControls.Blocks;
 
 namespace GarlaNia.UI.Views.CustomControls
 {

@@ -3,9 +3,9 @@ using D23API.Broadcasts.Models;
 
 namespace GarlaNia.UI.ViewModels.CustomControls.Positions;
 
-public class GarlaNiaockPositionViewModel : BasePositionViewModel
+public class BroadcastBlockPositionViewModel : BasePositionViewModel
 {
-    public GarlaNiaockPositionViewModel(IBroadcastPosition model, BaseDayViewModel parent = null)
+    public BroadcastBlockPositionViewModel(IBroadcastPosition model, BaseDayViewModel parent = null)
         : base(model, parent)
     {
         IsReadOnly = true;

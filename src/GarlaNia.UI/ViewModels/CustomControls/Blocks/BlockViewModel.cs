@@ -6,7 +6,7 @@ using WpfUtils.Notifiers;
 using WpfUtils.Windows.BaseViewModels;
 using RelayCommand = WpfUtils.Notifiers.RelayCommand;
 
-namespace GarlaNia.UI.ViewModels.CustomControls.DjinBlock
+namespace GarlaNia.UI.ViewModels.CustomControls.Blocks
 {
     public class BlockViewModel : BaseViewModel
     {
