@@ -113,7 +113,7 @@ namespace BELTEZO.Plugins2017.BL.GarlaNia.UI.ViewModels.CustomControls
             }
         }
 
-        public void SetTimeLineScrollPosition(double day_height, double offset, double visible_hieght)
+        public void SetTimeLineScrollPosition(double day_height, double offset, double visible_height)
         {
             if (Math.Abs(day_height) < 0.1)
                 return;
@@ -121,7 +121,7 @@ namespace BELTEZO.Plugins2017.BL.GarlaNia.UI.ViewModels.CustomControls
             var seconds_in_day = 24*60*60;
 
             StartVisibleDayTime = TimeSpan.FromSeconds((offset*seconds_in_day)/day_height);
-            DurationVisibleDayTime = TimeSpan.FromSeconds((visible_hieght*seconds_in_day)/day_height);
+            DurationVisibleDayTime = TimeSpan.FromSeconds((visible_height*seconds_in_day)/day_height);
         }
 
         public override void OnKeyDown(Key key, ModifierKeys modifiers)

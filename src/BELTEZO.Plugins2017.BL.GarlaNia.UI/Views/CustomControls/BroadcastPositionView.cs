@@ -58,7 +58,7 @@ namespace BELTEZO.Plugins2017.BL.GarlaNia.UI.Views.CustomControls
 			PreviewMouseDown += BroadcastVertView_OnMouseDown;
 		}
 
-		private void OnLoaded(object _sender0, RoutedEventArgs _e0)
+		private void OnLoaded(object _sender, RoutedEventArgs _e)
 		{
 			_loaded = true;
 			_viewModel = DataContext as BasePositionViewModel;

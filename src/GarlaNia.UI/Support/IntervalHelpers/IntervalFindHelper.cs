@@ -9,9 +9,9 @@ namespace GarlaNia.UI.Support.IntervalHelpers
     {
         public static TimeSpan? FindStartTime(this List<BasePositionViewModel> broadcasts, TimeSpan duration_min, TimeSpan day_interval_start, TimeSpan day_interval_end)
         {
-            var broadcast = broadcasts.FindEmptyIntervals(day_interval_start, day_interval_end).FirstOrDefault(x => x.Duration >= duration_min);
+            var emptyInterval = broadcasts.FindEmptyIntervals(day_interval_start, day_interval_end).FirstOrDefault(x => x.Duration >= duration_min);
 
-            return broadcast?.TimeStart;
+            return emptyInterval?.TimeStart;
         }
 
         public static TimeSpan? FindStartTime(this List<BasePositionViewModel> broadcasts, TimeSpan duration_min, TimeSpan day_interval_start)

@@ -303,13 +303,13 @@ namespace GarlaNia.UI.ViewModels.CustomControls
 
         protected void EditBroadcastClick()
         {
-            var m = Model.Broadcast.Clone();
-            var modal = new BroadcastEditorViewModel(Parent.Parent.ModelManager.GetBroadcasts(Parent.Parent.NetworkID, false)
-                .Select(x => x.Name).ToList(), m, EditorDialogMode.Edit);
+            var broadcast = Model.Broadcast.Clone();
+            var editor = new BroadcastEditorViewModel(Parent.Parent.ModelManager.GetBroadcasts(Parent.Parent.NetworkID, false)
+                .Select(x => x.Name).ToList(), broadcast, EditorDialogMode.Edit);
             var owner = Process.GetCurrentProcess().MainWindowHandle;
-            if (!BroadcastDialogManager.ShowDialog(modal, owner, true) ?? true) return;
+            if (!BroadcastDialogManager.ShowDialog(editor, owner, true) ?? true) return;
 
-            Model.Broadcast.UpdateModel(m);
+            Model.Broadcast.UpdateModel(broadcast);
             Parent.Parent.ModelManager.UpdateBroadcasts(new List<IBroadcast> { Model.Broadcast });
         }
 
@@ -318,7 +318,7 @@ namespace GarlaNia.UI.ViewModels.CustomControls
             if (Parent.Parent.NetworkID is null) return;
             if (Model is BroadcastReleasePosition) return;
 
-            var a = new BroadcastReleasePosition
+            var release = new BroadcastReleasePosition
             {
                 NetworkId = Parent.Parent.NetworkID.Value,
                 Broadcast = Model.Broadcast,
@@ -328,9 +328,9 @@ namespace GarlaNia.UI.ViewModels.CustomControls
                 Duration = Model.Duration,
                 CreatedFromTemplate = true,
             };
-            a.SetModelState(D23API.Base.ModelStateEnum.New, false);
+            release.SetModelState(D23API.Base.ModelStateEnum.New, false);
             Parent.HasChanges = true;
-            Parent.CreatePosition(a);
+            Parent.CreatePosition(release);
             Parent.DeletePosition(this);
         }
 

@@ -26,7 +26,7 @@ namespace GarlaNia.UI.Views.CustomControls
 
             MainBorder.MouseDown += MainBorder_OnMouseDown;
 
-            HeaderScrollViewer.PreviewMouseDown += HeaderScrollViewer_OnMouseUp;
+            HeaderScrollViewer.PreviewMouseDown += HeaderScrollViewer_OnPreviewMouseDown;
 
             DaysAreaScrollViewer.PreviewMouseWheel += DaysAreaScrollViewer_OnPreviewMouseWheel;
             DaysAreaScrollViewer.ScrollChanged += DaysAreaScrollViewer_OnScrollChanged;
@@ -70,7 +70,7 @@ namespace GarlaNia.UI.Views.CustomControls
             UpdateHeaderPosition();
         }
 
-        private void HeaderScrollViewer_OnMouseUp(object sender, MouseButtonEventArgs e)
+        private void HeaderScrollViewer_OnPreviewMouseDown(object sender, MouseButtonEventArgs e)
         {
             Dispatcher.BeginInvoke(new Action(() =>
             {
@@ -81,7 +81,7 @@ namespace GarlaNia.UI.Views.CustomControls
 
         private void TimeLineScrollViewer_OnScrollChanged(object sender, ScrollChangedEventArgs e)
         {
-            UpdateDaysAreaLinePosition();
+            UpdateDaysAreaPosition();
             TimeLineScrollUpdateViewModel();
         }
 
@@ -114,7 +114,7 @@ namespace GarlaNia.UI.Views.CustomControls
             HeaderScrollViewer.ScrollToHorizontalOffset(DaysAreaScrollViewer.HorizontalOffset);
         }
 
-        private void UpdateDaysAreaLinePosition()
+        private void UpdateDaysAreaPosition()
         {
             if (_ignoreUpdateDaysAreaPositionOnce)
             {
@@ -132,9 +132,9 @@ namespace GarlaNia.UI.Views.CustomControls
         {
             if (Keyboard.Modifiers == ModifierKeys.Control)
             {
-                var cursor_height = e.GetPosition(DaysAreaScrollViewer).Y;
+                var cursor_y = e.GetPosition(DaysAreaScrollViewer).Y;
 
-                var ratio =(DaysAreaScrollViewer.VerticalOffset + cursor_height) / MainStackPanel.ActualHeight;
+                var ratio =(DaysAreaScrollViewer.VerticalOffset + cursor_y) / MainStackPanel.ActualHeight;
 
                 var height = MainStackPanel.ActualHeight * (e.Delta > 0 ? 1.25 : 0.8);
                 height = Math.Max(GetDaysAreaVisibleHeight(), height);
@@ -142,7 +142,7 @@ namespace GarlaNia.UI.Views.CustomControls
 
                 MainStackPanel.Height = height;
 
-                var new_offset = Math.Max(0, height * ratio - cursor_height);
+                var new_offset = Math.Max(0, height * ratio - cursor_y);
 
                 DaysAreaScrollViewer.ScrollToVerticalOffset(new_offset);
             }
@@ -187,7 +187,7 @@ namespace GarlaNia.UI.Views.CustomControls
 
             TimeLineVert.MaxLineWidth = GetDaysAreaVisibleWidth();
             HeaderStackPanel.Width = GetDaysAreaVisibleWidth();
-            UpdateDaysAreaLinePosition();
+            UpdateDaysAreaPosition();
             UpdateTimeLinePosition();
         }
 

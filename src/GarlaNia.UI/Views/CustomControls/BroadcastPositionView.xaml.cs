@@ -112,11 +112,11 @@ namespace GarlaNia.UI.Views.CustomControls
 
         private void OnSizeChanged(object sender, SizeChangedEventArgs e)
         {
-            var round_rect = e.NewSize.Height > 22;
+            var show_full_view = e.NewSize.Height > 22;
 
-            CollisionBorder.Visibility = round_rect ? Visibility.Visible : Visibility.Hidden;
-            TextWrapPanel.Visibility = round_rect ? Visibility.Visible : Visibility.Hidden;
-            SimpleViewRectangle.Visibility = round_rect ? Visibility.Hidden : Visibility.Visible;
+            CollisionBorder.Visibility = show_full_view ? Visibility.Visible : Visibility.Hidden;
+            TextWrapPanel.Visibility = show_full_view ? Visibility.Visible : Visibility.Hidden;
+            SimpleViewRectangle.Visibility = show_full_view ? Visibility.Hidden : Visibility.Visible;
         }
 
         private void OnPreviewMouseDown(object sender, MouseButtonEventArgs e)

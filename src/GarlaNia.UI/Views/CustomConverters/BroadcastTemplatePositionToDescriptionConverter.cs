@@ -14,16 +14,16 @@ namespace GarlaNia.UI.Views.CustomConverters
         {
             if (!(value is BroadcastTemplatePosition position)) return string.Empty;
             
-            var dayOfWeek = BroadcastTemplateEditorViewModel.BroadcastDayWeekDayNameList[position.WeekDayView];
-            var dayOfWeekNumber = BroadcastTemplateEditorViewModel.BroadcastDayWeekNameList[position.WeekView];
-            var monthOfWeekNumber = BroadcastTemplateEditorViewModel.BroadcastDayMonthNumNameList[position.MonthNumView];
-            var monthOfWeekName = BroadcastTemplateEditorViewModel.BroadcastDayDayList[position.MonthDayView];
+            var weekDayName = BroadcastTemplateEditorViewModel.BroadcastDayWeekDayNameList[position.WeekDayView];
+            var weekName = BroadcastTemplateEditorViewModel.BroadcastDayWeekNameList[position.WeekView];
+            var monthName = BroadcastTemplateEditorViewModel.BroadcastDayMonthNumNameList[position.MonthNumView];
+            var monthDayName = BroadcastTemplateEditorViewModel.BroadcastDayDayList[position.MonthDayView];
 
             return new StringBuilder()
-                .Append(Resources.str_BroadcastDay_WeekDay +" "+ dayOfWeek + ", ")
-                .Append(Resources.str_BroadcastDay_Week +" "+ dayOfWeekNumber + ", ")
-                .Append(Resources.str_BroadcastDay_Month +" "+ monthOfWeekNumber + ", ")
-                .Append(Resources.str_BroadcastDay_MonthDay +" "+ monthOfWeekName).ToString();
+                .Append(Resources.str_BroadcastDay_WeekDay +" "+ weekDayName + ", ")
+                .Append(Resources.str_BroadcastDay_Week +" "+ weekName + ", ")
+                .Append(Resources.str_BroadcastDay_Month +" "+ monthName + ", ")
+                .Append(Resources.str_BroadcastDay_MonthDay +" "+ monthDayName).ToString();
         }
 
         public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)

@@ -227,11 +227,11 @@ namespace BELTEZO.Plugins2017.BL.GarlaNia.UI.ViewModels.Dialogs.Broadcasts
             if (SelectedTemplate == null)
                 return;
 
-            var structGopy = new BroadcastTemplatePosition().UpdateModel(SelectedTemplate);
+            var backup = new BroadcastTemplatePosition().UpdateModel(SelectedTemplate);
 
             if (BroadcastDialogManager.ShowDialog(new BroadcastTemplateEditorViewModel(SelectedTemplate), CurrentWindow) == false)
             {
-                SelectedTemplate.UpdateModel(structGopy);
+                SelectedTemplate.UpdateModel(backup);
             }
         }
 

@@ -34,7 +34,7 @@ namespace BELTEZO.Plugins2017.BL.GarlaNia.UI.Views.CustomControls.Support
 
         #region Fields
 
-        public const double MIN_HIEGHT = 15;
+        public const double MIN_HEIGHT = 15;
         public const double MIN_WIDTH = 15;
         private Area _boundary;
         private FrameType _type;
@@ -206,7 +206,7 @@ namespace BELTEZO.Plugins2017.BL.GarlaNia.UI.Views.CustomControls.Support
                     return CalculateBottomRightOffset(drag_x, drag_y, cur_pos);
 
                 case "MiddleLeft":
-                    return CalculateMiddelLeftOffset(drag_x, cur_pos);
+                    return CalculateMiddleLeftOffset(drag_x, cur_pos);
 
                 case "MiddleRight":
                     return CalculateMiddleRightOffset(drag_x, cur_pos);
@@ -279,9 +279,9 @@ namespace BELTEZO.Plugins2017.BL.GarlaNia.UI.Views.CustomControls.Support
                 drag_x = cur_pos.Width - MIN_WIDTH;
             }
             // оцениваем по минимальному размеру ресайза
-            if (cur_pos.Height - drag_y < MIN_HIEGHT)
+            if (cur_pos.Height - drag_y < MIN_HEIGHT)
             {
-                drag_y = cur_pos.Height - MIN_HIEGHT;
+                drag_y = cur_pos.Height - MIN_HEIGHT;
             }
 
             return new Area(drag_x, drag_y, -drag_x, -drag_y);
@@ -300,9 +300,9 @@ namespace BELTEZO.Plugins2017.BL.GarlaNia.UI.Views.CustomControls.Support
                 drag_x = MIN_WIDTH - cur_pos.Width;
             }
             // оцениваем по минимальному размеру ресайза
-            if (cur_pos.Height - drag_y < MIN_HIEGHT)
+            if (cur_pos.Height - drag_y < MIN_HEIGHT)
             {
-                drag_y = cur_pos.Height - MIN_HIEGHT;
+                drag_y = cur_pos.Height - MIN_HEIGHT;
             }
             // оцениваем с правой границей
             if (cur_pos.X + cur_pos.Width + drag_x > _boundary.X + _boundary.Width)
@@ -330,9 +330,9 @@ namespace BELTEZO.Plugins2017.BL.GarlaNia.UI.Views.CustomControls.Support
                 drag_x = cur_pos.Width - MIN_WIDTH;
             }
             // оцениваем по минимальному размеру ресайза
-            if (cur_pos.Height + drag_y < MIN_HIEGHT)
+            if (cur_pos.Height + drag_y < MIN_HEIGHT)
             {
-                drag_y = MIN_HIEGHT - cur_pos.Height;
+                drag_y = MIN_HEIGHT - cur_pos.Height;
             }
             return new Area(drag_x, 0, -drag_x, drag_y);
         }
@@ -355,9 +355,9 @@ namespace BELTEZO.Plugins2017.BL.GarlaNia.UI.Views.CustomControls.Support
                 drag_x = MIN_WIDTH - cur_pos.Width;
             }
             // оцениваем по минимальному размеру ресайза
-            if (cur_pos.Height + drag_y < MIN_HIEGHT)
+            if (cur_pos.Height + drag_y < MIN_HEIGHT)
             {
-                drag_y = MIN_HIEGHT - cur_pos.Height;
+                drag_y = MIN_HEIGHT - cur_pos.Height;
             }
             return new Area(0, 0, drag_x, drag_y);
         }
@@ -389,9 +389,9 @@ namespace BELTEZO.Plugins2017.BL.GarlaNia.UI.Views.CustomControls.Support
                 drag_x = cur_pos.Width - MIN_WIDTH;
             }
             // оцениваем по минимальному размеру ресайза
-            if (cur_pos.Height - drag_y < MIN_HIEGHT)
+            if (cur_pos.Height - drag_y < MIN_HEIGHT)
             {
-                drag_y = cur_pos.Height - MIN_HIEGHT;
+                drag_y = cur_pos.Height - MIN_HEIGHT;
             }
             // корректируем полученный офсет
             if (Math.Abs(drag_x) * Ratio > Math.Abs(drag_y))
@@ -427,9 +427,9 @@ namespace BELTEZO.Plugins2017.BL.GarlaNia.UI.Views.CustomControls.Support
                 drag_x = MIN_WIDTH - cur_pos.Width;
             }
             // оцениваем по минимальному размеру ресайза
-            if (cur_pos.Height - drag_y < MIN_HIEGHT)
+            if (cur_pos.Height - drag_y < MIN_HEIGHT)
             {
-                drag_y = cur_pos.Height - MIN_HIEGHT;
+                drag_y = cur_pos.Height - MIN_HEIGHT;
             }
             // оцениваем с правой границей
             if (cur_pos.X + cur_pos.Width + drag_x > _boundary.X + _boundary.Width)
@@ -475,9 +475,9 @@ namespace BELTEZO.Plugins2017.BL.GarlaNia.UI.Views.CustomControls.Support
                 drag_x = cur_pos.Width - MIN_WIDTH;
             }
             // оцениваем по минимальному размеру ресайза
-            if (cur_pos.Height + drag_y < MIN_HIEGHT)
+            if (cur_pos.Height + drag_y < MIN_HEIGHT)
             {
-                drag_y = MIN_HIEGHT - cur_pos.Height;
+                drag_y = MIN_HEIGHT - cur_pos.Height;
             }
             // корректируем полученный офсет
             if (Math.Abs(drag_x) > Math.Abs(drag_y) * Ratio)
@@ -518,9 +518,9 @@ namespace BELTEZO.Plugins2017.BL.GarlaNia.UI.Views.CustomControls.Support
                 drag_x = MIN_WIDTH - cur_pos.Width;
             }
             // оцениваем по минимальному размеру ресайза
-            if (cur_pos.Height + drag_y < MIN_HIEGHT)
+            if (cur_pos.Height + drag_y < MIN_HEIGHT)
             {
-                drag_y = MIN_HIEGHT - cur_pos.Height;
+                drag_y = MIN_HEIGHT - cur_pos.Height;
             }
             // корректируем полученный офсет
             if (Math.Abs(drag_x) > Math.Abs(drag_y) * Ratio)
@@ -534,7 +534,7 @@ namespace BELTEZO.Plugins2017.BL.GarlaNia.UI.Views.CustomControls.Support
             return new Area(0, 0, drag_x, drag_y);
         }
 
-        internal virtual Area CalculateMiddelLeftOffset(double drag_x, Area cur_pos)
+        internal virtual Area CalculateMiddleLeftOffset(double drag_x, Area cur_pos)
         {
             // оцениваем с левой границей
             if (cur_pos.X + drag_x < _boundary.X)
@@ -572,9 +572,9 @@ namespace BELTEZO.Plugins2017.BL.GarlaNia.UI.Views.CustomControls.Support
                 drag_y = _boundary.Y - cur_pos.Y;
             }
             // оцениваем по минимальному размеру ресайза
-            if (cur_pos.Height - drag_y < MIN_HIEGHT)
+            if (cur_pos.Height - drag_y < MIN_HEIGHT)
             {
-                drag_y = cur_pos.Height - MIN_HIEGHT;
+                drag_y = cur_pos.Height - MIN_HEIGHT;
             }
             return new Area(0, drag_y, 0, -drag_y);
         }
@@ -582,9 +582,9 @@ namespace BELTEZO.Plugins2017.BL.GarlaNia.UI.Views.CustomControls.Support
         internal virtual Area CalculateMiddleBottomOffset(double drag_y, Area cur_pos)
         {
             // оцениваем по минимальному размеру ресайза
-            if (cur_pos.Height + drag_y < MIN_HIEGHT)
+            if (cur_pos.Height + drag_y < MIN_HEIGHT)
             {
-                drag_y = MIN_HIEGHT - cur_pos.Height;
+                drag_y = MIN_HEIGHT - cur_pos.Height;
             }
             // оцениваем с нижней границей
             if (cur_pos.Y + cur_pos.Height + drag_y > _boundary.Y + _boundary.Height)

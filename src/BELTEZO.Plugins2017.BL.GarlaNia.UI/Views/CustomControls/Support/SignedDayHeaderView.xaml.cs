@@ -40,8 +40,8 @@ namespace BELTEZO.Plugins2017.BL.GarlaNia.UI.Views.CustomControls.Support
 
         private void UIElement_OnMouseDown(object sender, MouseButtonEventArgs e)
         {
-            bool is_shift_pressed = Keyboard.Modifiers == ModifierKeys.Control;
-            _viewModel?.SetSelected(_viewModel, is_shift_pressed);
+            bool is_ctrl_pressed = Keyboard.Modifiers == ModifierKeys.Control;
+            _viewModel?.SetSelected(_viewModel, is_ctrl_pressed);
             e.Handled = true;
             Focus();
         }

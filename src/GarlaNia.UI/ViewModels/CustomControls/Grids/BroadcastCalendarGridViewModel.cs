@@ -175,8 +175,8 @@ namespace GarlaNia.UI.ViewModels.CustomControls.Grids
 
 			BaseDayViewModel day = obj switch
 			{
-				BaseDayViewModel dayModel => dayModel,
-				BasePositionViewModel dayModel => dayModel.Parent,
+				BaseDayViewModel dayViewModel => dayViewModel,
+				BasePositionViewModel position => position.Parent,
 				_ => null
 			};
 
@@ -238,9 +238,9 @@ namespace GarlaNia.UI.ViewModels.CustomControls.Grids
 
 			_days = days;
 
-			List<IBroadcastDay> signedDay = ModelManager.GetBroadcastDays(selected_network_id, start, days).ToList();
+			List<IBroadcastDay> broadcastDays = ModelManager.GetBroadcastDays(selected_network_id, start, days).ToList();
 
-			LoadContent(signedDay);
+			LoadContent(broadcastDays);
 		}
 
 		private bool SaveDays()
@@ -276,11 +276,11 @@ namespace GarlaNia.UI.ViewModels.CustomControls.Grids
 				LoadDays(NetworkID.Value, _start, _days);
 		}
 
-		private void LoadContent(IEnumerable<IBroadcastDay> signed_days)
+		private void LoadContent(IEnumerable<IBroadcastDay> broadcast_days)
 		{
 			_dayViewModels.CollectionChanged -= OnDayCollectionChanged;
 
-			foreach (IBroadcastDay broadcastDayModel in signed_days.Where(x => x.ModelState != ModelStateEnum.Delete))
+			foreach (IBroadcastDay broadcastDayModel in broadcast_days.Where(x => x.ModelState != ModelStateEnum.Delete))
 			{
 				CreateAndAddDayViewModel(broadcastDayModel);
 			}
@@ -441,12 +441,12 @@ namespace GarlaNia.UI.ViewModels.CustomControls.Grids
 				return;
 			}
 
-			if (day.Model is not BroadcastSignedDay unsignedDay)
+			if (day.Model is not BroadcastSignedDay signedDay)
 			{
 				return;
 			}
 
-			IBroadcastDay updatedDay = ModelManager.UnsignDay(unsignedDay.NetworkId, unsignedDay.Date);
+			IBroadcastDay updatedDay = ModelManager.UnsignDay(signedDay.NetworkId, signedDay.Date);
 
 			ReloadDayContent(updatedDay);
 		}

@@ -7,7 +7,7 @@ namespace GarlaNia.UI.Views.CustomControls.Support
 {
     public partial class ResizableFrame : Grid
     {
-        public const double MIN_HIEGHT = 15.0;
+        public const double MIN_HEIGHT = 15.0;
         public const double MIN_WIDTH = 15.0;
         
         private Area      _boundary;
@@ -180,7 +180,7 @@ namespace GarlaNia.UI.Views.CustomControls.Support
                 case "BottomRight":
                     return CalculateBottomRightOffset(pDragX, pDragY, pCurPos);
                 case "MiddleLeft":
-                    return CalculateMiddelLeftOffset(pDragX, pCurPos);
+                    return CalculateMiddleLeftOffset(pDragX, pCurPos);
                 case "MiddleRight":
                     return CalculateMiddleRightOffset(pDragX, pCurPos);
                 case "MiddleTop":
@@ -246,9 +246,9 @@ namespace GarlaNia.UI.Views.CustomControls.Support
             {
                 pDragX = pCurPos.Width - MIN_WIDTH;
             }
-            if (pCurPos.Height - pDragY < MIN_HIEGHT)
+            if (pCurPos.Height - pDragY < MIN_HEIGHT)
             {
-                pDragY = pCurPos.Height - MIN_HIEGHT;
+                pDragY = pCurPos.Height - MIN_HEIGHT;
             }
             
             return new Area(pDragX, pDragY, -pDragX, -pDragY);
@@ -267,9 +267,9 @@ namespace GarlaNia.UI.Views.CustomControls.Support
             {
                 pDragX = MIN_WIDTH - pCurPos.Width;
             }
-            if (pCurPos.Height - pDragY < MIN_HIEGHT)
+            if (pCurPos.Height - pDragY < MIN_HEIGHT)
             {
-                pDragY = pCurPos.Height - MIN_HIEGHT;
+                pDragY = pCurPos.Height - MIN_HEIGHT;
             }
             
             if (pCurPos.X + pCurPos.Width + pDragX > _boundary.X + _boundary.Width)
@@ -298,9 +298,9 @@ namespace GarlaNia.UI.Views.CustomControls.Support
             {
                 pDragX = pCurPos.Width - MIN_WIDTH;
             }
-            if (pCurPos.Height + pDragY < MIN_HIEGHT)
+            if (pCurPos.Height + pDragY < MIN_HEIGHT)
             {
-                pDragY = MIN_HIEGHT - pCurPos.Height;
+                pDragY = MIN_HEIGHT - pCurPos.Height;
             }
             
             return new Area(pDragX, 0, -pDragX, pDragY);
@@ -324,9 +324,9 @@ namespace GarlaNia.UI.Views.CustomControls.Support
             {
                 pDragX = MIN_WIDTH - pCurPos.Width;
             }
-            if (pCurPos.Height + pDragY < MIN_HIEGHT)
+            if (pCurPos.Height + pDragY < MIN_HEIGHT)
             {
-                pDragY = MIN_HIEGHT - pCurPos.Height;
+                pDragY = MIN_HEIGHT - pCurPos.Height;
             }
             
             return new Area(0, 0, pDragX, pDragY);
@@ -360,9 +360,9 @@ namespace GarlaNia.UI.Views.CustomControls.Support
             {
                 pDragX = pCurPos.Width - MIN_WIDTH;
             }
-            if (pCurPos.Height - pDragY < MIN_HIEGHT)
+            if (pCurPos.Height - pDragY < MIN_HEIGHT)
             {
-                pDragY = pCurPos.Height - MIN_HIEGHT;
+                pDragY = pCurPos.Height - MIN_HEIGHT;
             }
             
             if (Math.Abs(pDragX) * Ratio > Math.Abs(pDragY))
@@ -399,9 +399,9 @@ namespace GarlaNia.UI.Views.CustomControls.Support
             {
                 pDragX = MIN_WIDTH - pCurPos.Width;
             }
-            if (pCurPos.Height - pDragY < MIN_HIEGHT)
+            if (pCurPos.Height - pDragY < MIN_HEIGHT)
             {
-                pDragY = pCurPos.Height - MIN_HIEGHT;
+                pDragY = pCurPos.Height - MIN_HEIGHT;
             }
             
             if (pCurPos.X + pCurPos.Width + pDragX > _boundary.X + _boundary.Width)
@@ -448,9 +448,9 @@ namespace GarlaNia.UI.Views.CustomControls.Support
             {
                 pDragX = pCurPos.Width - MIN_WIDTH;
             }
-            if (pCurPos.Height + pDragY < MIN_HIEGHT)
+            if (pCurPos.Height + pDragY < MIN_HEIGHT)
             {
-                pDragY = MIN_HIEGHT - pCurPos.Height;
+                pDragY = MIN_HEIGHT - pCurPos.Height;
             }
             
             if (Math.Abs(pDragX) > Math.Abs(pDragY) * Ratio)
@@ -492,9 +492,9 @@ namespace GarlaNia.UI.Views.CustomControls.Support
             {
                 pDragX = MIN_WIDTH - pCurPos.Width;
             }
-            if (pCurPos.Height + pDragY < MIN_HIEGHT)
+            if (pCurPos.Height + pDragY < MIN_HEIGHT)
             {
-                pDragY = MIN_HIEGHT - pCurPos.Height;
+                pDragY = MIN_HEIGHT - pCurPos.Height;
             }
             
             if (Math.Abs(pDragX) > Math.Abs(pDragY) * Ratio)
@@ -511,7 +511,7 @@ namespace GarlaNia.UI.Views.CustomControls.Support
         #endregion
         
         #region Middle Offsets
-        internal virtual Area CalculateMiddelLeftOffset(double pDragX, Area pCurPos)
+        internal virtual Area CalculateMiddleLeftOffset(double pDragX, Area pCurPos)
         {
             // check bounds
             if (pCurPos.X + pDragX < _boundary.X)
@@ -554,9 +554,9 @@ namespace GarlaNia.UI.Views.CustomControls.Support
             }
 
             // check min size
-            if (pCurPos.Height - pDragY < MIN_HIEGHT)
+            if (pCurPos.Height - pDragY < MIN_HEIGHT)
             {
-                pDragY = pCurPos.Height - MIN_HIEGHT;
+                pDragY = pCurPos.Height - MIN_HEIGHT;
             }
             
             return new Area(0, pDragY, 0, -pDragY);
@@ -565,9 +565,9 @@ namespace GarlaNia.UI.Views.CustomControls.Support
         internal virtual Area CalculateMiddleBottomOffset(double pDragY, Area pCurPos)
         {
             // check min size
-            if (pCurPos.Height + pDragY < MIN_HIEGHT)
+            if (pCurPos.Height + pDragY < MIN_HEIGHT)
             {
-                pDragY = MIN_HIEGHT - pCurPos.Height;
+                pDragY = MIN_HEIGHT - pCurPos.Height;
             }
             
             // check bounds
