@@ -229,8 +229,8 @@ namespace BELTEZO.Plugins2017.BL.GarlaNia.UI.Views.CustomControls
 			if (_viewModel == null)
 				return;
 
-			_deltaOffsetY += 864000000000 * _e.Offset.Y / _parentSize.Height;
-			_deltaOffsetH += 864000000000 * _e.Offset.Height / _parentSize.Height;
+			_deltaOffsetY += TimeSpan.TicksPerDay * _e.Offset.Y / _parentSize.Height;
+			_deltaOffsetH += TimeSpan.TicksPerDay * _e.Offset.Height / _parentSize.Height;
 			UpdateModelPosition();
 			UpdateResizableFramePositionZIndex();
 		}

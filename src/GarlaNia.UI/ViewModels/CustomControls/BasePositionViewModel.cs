@@ -307,7 +307,7 @@ namespace GarlaNia.UI.ViewModels.CustomControls
             var editor = new BroadcastEditorViewModel(Parent.Parent.ModelManager.GetBroadcasts(Parent.Parent.NetworkID, false)
                 .Select(x => x.Name).ToList(), broadcast, EditorDialogMode.Edit);
             var owner = Process.GetCurrentProcess().MainWindowHandle;
-            if (!BroadcastDialogManager.ShowDialog(editor, owner, true) ?? true) return;
+            if (BroadcastDialogManager.ShowDialog(editor, owner) != true) return;
 
             Model.Broadcast.UpdateModel(broadcast);
             Parent.Parent.ModelManager.UpdateBroadcasts(new List<IBroadcast> { Model.Broadcast });

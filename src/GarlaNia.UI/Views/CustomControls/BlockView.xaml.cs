@@ -76,14 +76,12 @@ namespace GarlaNia.UI.Views.CustomControls
 
             if (_viewModel == null) return;
 
-            var left = 0d;
-
-            Width = 20;
+            Width = BlockViewModel.BLOCK_VIEW_WIDTH;
             Height = Math.Max(0, _parentSize.Height / 1440 * _viewModel.Model.Duration.TotalMinutes);
 
             var top = Math.Min(_parentSize.Height, _parentSize.Height / 1440 * _viewModel.Model.TimeStart.TotalMinutes);
             
-            Canvas.SetLeft(this, left);
+            Canvas.SetLeft(this, 0);
             Canvas.SetTop(this, top);
         }
 

@@ -155,12 +155,12 @@ namespace GarlaNia.UI.Views.CustomControls
 
             var gap = Math.Min(_viewModel.NestingLevel * 20, _parentSize.Width / 2) + 20;
 
-            Width = Math.Max(0, _parentSize.Width - gap - 0);
+            Width = Math.Max(0, _parentSize.Width - gap);
             Height = Math.Max(0, (_parentSize.Height / 1440) * _viewModel.Duration.TotalMinutes);
 
             var top = Math.Min(_parentSize.Height, (_parentSize.Height / 1440) * _viewModel.TimeStart.TotalMinutes);
 
-            Canvas.SetLeft(this, gap + 0);
+            Canvas.SetLeft(this, gap);
             Canvas.SetTop(this, top);
         }
 
@@ -232,8 +232,8 @@ namespace GarlaNia.UI.Views.CustomControls
                 return;
             }
 
-            _deltaOffsetY += (long)(8.64e11 * e.Offset.Y / _parentSize.Height);
-            _deltaOffsetH += (long)(8.64e11 * e.Offset.Height / _parentSize.Height);
+            _deltaOffsetY += (long)(TimeSpan.TicksPerDay * e.Offset.Y / _parentSize.Height);
+            _deltaOffsetH += (long)(TimeSpan.TicksPerDay * e.Offset.Height / _parentSize.Height);
 
             UpdateModelPosition();
             UpdateSelectionFramePositionZIndex();

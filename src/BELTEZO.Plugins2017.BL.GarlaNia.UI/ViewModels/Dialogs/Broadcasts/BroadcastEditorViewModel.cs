@@ -39,7 +39,6 @@ namespace BELTEZO.Plugins2017.BL.GarlaNia.UI.ViewModels.Dialogs.Broadcasts
 			// Styling.
 			WindowTitle = editor_mode == EditorDialogMode.Add ? Properties.Resources.str_BroadcastAddViewTitle : Properties.Resources.str_BroadcastEditViewTitle;
 
-			// Data setup II.
 			Model = model as Broadcast ?? new Broadcast();
 			ModelToViewModel();
 		}

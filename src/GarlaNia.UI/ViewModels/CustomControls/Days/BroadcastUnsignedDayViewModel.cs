@@ -1,5 +1,4 @@
 using System.Windows.Input;
-using System.Windows.Media.Media3D;
 using GarlaNia.Model.Models.Positions;
 using GarlaNia.UI.ViewModels.CustomControls.Grids;
 using GarlaNia.UI.ViewModels.Dialogs;

@@ -52,11 +52,11 @@ namespace GarlaNia.UI.ViewModels.Dialogs.Broadcasts
         {
             if (_showDeleted)
             {
-                BroadcastsView.Filter = new Predicate<object>(x => x is Broadcast);
+                BroadcastsView.Filter = x => x is Broadcast;
             }
             else
             {
-                BroadcastsView.Filter = new Predicate<object>(x => x is Broadcast broadcast && broadcast.Deleted == 0);
+                BroadcastsView.Filter = x => x is Broadcast broadcast && broadcast.Deleted == 0;
             }
 
             if (!BroadcastsView.Contains(SelectedBroadcast))
@@ -89,7 +89,7 @@ namespace GarlaNia.UI.ViewModels.Dialogs.Broadcasts
         // -------------------------------------------------
         private void EditClick()
         {
-            var model = (Broadcast)((IBroadcast)SelectedBroadcast).Clone();
+            var model = (Broadcast)SelectedBroadcast.Clone();
             var mode = model.Deleted == 0 ? EditorDialogMode.Edit : EditorDialogMode.Undelete;
             if (BroadcastDialogManager.ShowDialog(new BroadcastEditorViewModel(Broadcasts.Select(x => x.Name).ToList(), model, mode), CurrentWindow) != true)
             {

@@ -214,7 +214,7 @@ namespace GarlaNia.UI.ViewModels.Dialogs.Broadcasts
                 return;
             }
             var backup = new BroadcastTemplatePosition().UpdateModel(SelectedTemplate);
-            if (!BroadcastDialogManager.ShowDialog(new BroadcastTemplateEditorViewModel(SelectedTemplate), CurrentWindow) == true)
+            if (BroadcastDialogManager.ShowDialog(new BroadcastTemplateEditorViewModel(SelectedTemplate), CurrentWindow) == false)
             {
                 SelectedTemplate.UpdateModel(backup);
             }
