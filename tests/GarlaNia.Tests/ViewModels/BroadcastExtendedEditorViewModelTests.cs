@@ -48,6 +48,20 @@ namespace GarlaNia.Tests.ViewModels
         }
 
         [Fact]
+        public void DeletingTheLastBroadcastClearsTheTemplateList()
+        {
+            BroadcastExtendedEditorViewModel editor = new BroadcastExtendedEditorViewModel();
+            editor.SelectedBroadcast = editor.Broadcasts.Last();
+            editor.DeleteBroadcastCommand.Execute(null);
+            Assert.Single(editor.BroadcastTemplates);
+
+            editor.DeleteBroadcastCommand.Execute(null);
+
+            Assert.Null(editor.SelectedBroadcast);
+            Assert.Empty(editor.BroadcastTemplates);
+        }
+
+        [Fact]
         public void OkSavesTheBroadcastsAndTheTemplatesOfEveryBroadcastThroughTheManager()
         {
             BroadcastExtendedEditorViewModel editor = new BroadcastExtendedEditorViewModel();

@@ -72,8 +72,7 @@ namespace BELTEZO.Plugins2017.BL.GarlaNia.UI.ViewModels.Dialogs.Broadcasts
             {
                 if (Equals(value, _selectedBroadcast)) return;
                 _selectedBroadcast = value;
-                if (_selectedBroadcast != null)
-                    UpdateBroadcastTemplates();
+                UpdateBroadcastTemplates();
                 OnPropertyChanged();
             }
         }
@@ -203,6 +202,9 @@ namespace BELTEZO.Plugins2017.BL.GarlaNia.UI.ViewModels.Dialogs.Broadcasts
 
         void AddTemplate()
         {
+            if (SelectedBroadcast == null)
+                return;
+
             var template = new BroadcastTemplatePosition
             {
                 Broadcast = SelectedBroadcast,

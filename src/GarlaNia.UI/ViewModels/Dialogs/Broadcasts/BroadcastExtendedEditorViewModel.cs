@@ -58,10 +58,7 @@ namespace GarlaNia.UI.ViewModels.Dialogs.Broadcasts
                 }
 
                 _selectedBroadcast = value;
-                if (_selectedBroadcast != null)
-                {
-                    UpdateBroadcastTemplates();
-                }
+                UpdateBroadcastTemplates();
 
                 OnPropertyChanged();
             }
