@@ -70,7 +70,7 @@ namespace GarlaNia.UI.ViewModels.CustomControls.Grids
 
 			_dayViewModels.CollectionChanged += OnDayCollectionChanged;
 
-			ModelManager.DataChanged += (o, a) => _dispatcherUI.Invoke(UpdateDays);
+			ModelManager.DataChanged += OnModelManagerDataChanged;
 		}
 
 		#region Выбор записи в таблице
@@ -483,6 +483,11 @@ namespace GarlaNia.UI.ViewModels.CustomControls.Grids
 			View?.Update();
 		}
 
+		private void OnModelManagerDataChanged(object sender, EventArgs args)
+		{
+			_dispatcherUI.Invoke(UpdateDays);
+		}
+
 		#region Обработка нажатий клавиш
 
 		public override void OnKeyDown(Key key, ModifierKeys modifiers)
@@ -513,6 +518,7 @@ namespace GarlaNia.UI.ViewModels.CustomControls.Grids
 				return;
 			}
 
+			ModelManager.DataChanged -= OnModelManagerDataChanged;
 			UnloadContent();
 
 			View = null;
