@@ -154,6 +154,7 @@ namespace BELTEZO.Plugins2017.BL.GarlaNia.UI.Views.CustomControls
 			TimeLineVert.MaxLineWidth = GetDaysAreaVisibleWidth();
 			HeaderStackPanel.Width = GetDaysAreaVisibleWidth();
 			DaysAreaLinePosition();
+			_ignoreUpdateTimeLinePositionOnce = false;
 			UpdateTimeLinePosition();
 		}
 

@@ -188,6 +188,7 @@ namespace GarlaNia.UI.Views.CustomControls
             TimeLineVert.MaxLineWidth = GetDaysAreaVisibleWidth();
             HeaderStackPanel.Width = GetDaysAreaVisibleWidth();
             UpdateDaysAreaPosition();
+            _ignoreUpdateTimeLinePositionOnce = false;
             UpdateTimeLinePosition();
         }
 
