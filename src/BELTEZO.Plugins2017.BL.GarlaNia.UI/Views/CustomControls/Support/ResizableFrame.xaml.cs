@@ -367,11 +367,11 @@ namespace BELTEZO.Plugins2017.BL.GarlaNia.UI.Views.CustomControls.Support
             // вычисляем пропорцию ресайза
             if (drag_x * Ratio > drag_y)
             {
-                drag_x = drag_y / Ratio;
+                drag_x = drag_y * Ratio;
             }
             else
             {
-                drag_y = drag_x * Ratio;
+                drag_y = drag_x / Ratio;
             }
             // оцениваем с левой границей
             if (cur_pos.X + drag_x < _boundary.X)
@@ -394,13 +394,13 @@ namespace BELTEZO.Plugins2017.BL.GarlaNia.UI.Views.CustomControls.Support
                 drag_y = cur_pos.Height - MIN_HEIGHT;
             }
             // корректируем полученный офсет
-            if (Math.Abs(drag_x) * Ratio > Math.Abs(drag_y))
+            if (Math.Abs(drag_x) > Math.Abs(drag_y) * Ratio)
             {
-                drag_x = drag_y / Ratio;
+                drag_x = drag_y * Ratio;
             }
-            else if (Math.Abs(drag_y) > Math.Abs(drag_x) * Ratio)
+            else if (Math.Abs(drag_y) * Ratio > Math.Abs(drag_x))
             {
-                drag_y = drag_x * Ratio;
+                drag_y = drag_x / Ratio;
             }
             return new Area(drag_x, drag_y, -drag_x, -drag_y);
         }

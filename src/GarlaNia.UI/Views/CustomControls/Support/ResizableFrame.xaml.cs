@@ -26,10 +26,6 @@ namespace GarlaNia.UI.Views.CustomControls.Support
             {
                 throw new ArgumentNullException(nameof(pPosition));
             }
-            if (pBoundary == null)
-            {
-                throw new ArgumentNullException(nameof(pBoundary));
-            }
             
             SetPosition(pPosition, pBoundary);
             Ratio                   = pRatio;
@@ -338,11 +334,11 @@ namespace GarlaNia.UI.Views.CustomControls.Support
         {
             if (pDragX * Ratio > pDragY)
             {
-                pDragX = pDragY / Ratio;
+                pDragX = pDragY * Ratio;
             }
             else
             {
-                pDragY = pDragX * Ratio;
+                pDragY = pDragX / Ratio;
             }
             
             // check bounds
@@ -365,13 +361,13 @@ namespace GarlaNia.UI.Views.CustomControls.Support
                 pDragY = pCurPos.Height - MIN_HEIGHT;
             }
             
-            if (Math.Abs(pDragX) * Ratio > Math.Abs(pDragY))
+            if (Math.Abs(pDragX) > Math.Abs(pDragY) * Ratio)
             {
-                pDragX = pDragY / Ratio;
+                pDragX = pDragY * Ratio;
             }
-            else if (Math.Abs(pDragY) > Math.Abs(pDragX) * Ratio)
+            else if (Math.Abs(pDragY) * Ratio > Math.Abs(pDragX))
             {
-                pDragY = pDragX * Ratio;
+                pDragY = pDragX / Ratio;
             }
             
             return new Area(pDragX, pDragY, -pDragX, -pDragY);
